@@ -1,6 +1,5 @@
 using System;
-using ConfigReader;
-using Panel.ExtendProject;
+using static McalIntegration.ConfigReader;
 
 
 namespace McalIntegration

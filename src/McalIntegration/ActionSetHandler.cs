@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using McalIntegration;
-using McalIntegration.ConfigReader;
+using static McalIntegration.ConfigReader;
 using System.ComponentModel;
 using System.Text.RegularExpressions;
 

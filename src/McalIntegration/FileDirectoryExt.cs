@@ -253,7 +253,7 @@ namespace McalIntegration
         }
         // -----------------------------------------------------------------------------
         // -----------------------------------------------------------------------------
-        public static string RelativePath(string absPath, string relTo)
+        public static string RelativePath(this string absPath, string relTo)
         {
             // Compares segments case-sensitively and by position only; the two paths need at least
             // their first segment in common, or ArgumentException is thrown.
@@ -347,7 +347,7 @@ namespace McalIntegration
 
             return r;
         }
-        public static string GetDirectoryNameLong(string path)
+        public static string GetDirectoryNameLong(this string path)
         {
             if (path.EndsWith("\\"))
             {

@@ -67,7 +67,7 @@ namespace McalIntegration
         {
             // Shown fires after the form is first displayed, so outside normal mode the steps
             // start without a click.
-            if (Program.CommandLineParser.ActionMode != OperatingMode.NormalMode)
+            if (Program.CommandLineParser.ActionMode != Program.CommandLineParser.ActionModeType.UserMode)
             {
                 nextBtn_Click(this, new EventArgs());
             }

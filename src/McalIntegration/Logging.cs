@@ -9,6 +9,16 @@ namespace McalIntegration
     /// </summary>
     class Logging
     {
+        /// <summary>
+        /// Named indentation levels for the level parameter of Log.
+        /// </summary>
+        public static class ErrorLevel
+        {
+            public const int ERROR = 0;
+            public const int INFO = 1;
+            public const int WARNING = 2;
+        }
+
         // global variables
         private static readonly string Logging_FilePathRel = "3rdPartyMcalIntegrationHelper.log";
 

@@ -79,10 +79,12 @@ namespace McalIntegration
                 if (cmd.Length == 3 && "copyfile" == cmd[0])
                 {
                     FileDirectoryExt.CopyFileLong(cmd[1], cmd[2], true);
+                    Program.SetExitCode(Program.ExitCodes.OK);
                 }
                 else if (cmd.Length == 3 && "copydir" == cmd[0])
                 {
                     FileDirectoryExt.CopyDirectoryLong(cmd[1], cmd[2], true);
+                    Program.SetExitCode(Program.ExitCodes.OK);
                 }
                 else if ("remtresoslic" == cmd[0])
                 {
@@ -91,10 +93,11 @@ namespace McalIntegration
                     string tresosConfigDir = FileDirectoryExt.DirUp(Environment.CurrentDirectory, 2);
                     string tresosLicPath = FileDirectoryExt.LookForFileOrDirPath(tresosConfigDir, @"ThirdParty\\Mcal_.*\\Supply\\Tresos\\configuration\\dreisoft.tresos.launcher2.plugin\\License.dat");
                     FileDirectoryExt.DeleteFileLong(tresosLicPath);
+                    Program.SetExitCode(Program.ExitCodes.OK);
                 }
 
-                // No branch here sets a code, so the single command path always returns ERROR (2),
-                // even after a successful copy.
+                // A handled command that completes returns OK (0); an unhandled or malformed one
+                // keeps ERROR (2).
                 Program.Exit(Program.ExitCode);
                 return (int)ExitCode;
             }

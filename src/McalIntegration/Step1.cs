@@ -4,9 +4,6 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 
-using IMakeHelper.Base.Common;
-using IMakeHelper.Base.FileDirectory;
-using IMakeHelper.Base.Matching;
 
 
 namespace McalIntegration
@@ -703,7 +700,7 @@ namespace McalIntegration
                 Program.step1Form.Hide();
                 Program.lastForm = Program.step1Form;
                 Program.step2Form.RemoveMcalFromSip = false; 
-                if(Program.CommandLineParser.ActionMode == Program.CommandLineParser.ActionMode_Enum.OFF)
+                if(Program.CommandLineParser.ActionMode == Program.CommandLineParser.ActionModeType.UserMode)
                 {
                     Program.step2Form.EvaluatePackages();
                 }
@@ -820,7 +817,7 @@ namespace McalIntegration
         /// </summary>
         private void Step1_Shown(object sender, EventArgs e)
         {
-            if (Program.CommandLineParser.ActionMode != Program.CommandLineParser.ActionMode_Enum.OFF)
+            if (Program.CommandLineParser.ActionMode != Program.CommandLineParser.ActionModeType.UserMode)
             {
                 nextBtn_Click(this, new EventArgs());
             }

@@ -5,7 +5,7 @@ using System.Diagnostics;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using ConfigReader;
+using static McalIntegration.ConfigReader;
 
 namespace McalIntegration
 {
@@ -23,14 +23,14 @@ namespace McalIntegration
 		private IContainer components;
 		private Button cancelBtn;
 		private Button backBtn;
-		private Button nextBtn;
+		protected Button nextBtn;
 		private BackgroundWorker backgroundWorker1;
-		private ProgressBar progressBar1;
-		private DataGridView dataGridView1;
+		protected ProgressBar progressBar1;
+		protected DataGridView dataGridView1;
 		private DataGridViewTextBoxColumn Description;
 		private DataGridViewTextBoxColumn Status;
 		private Label label2;
-		private CheckBox checkBoxAgree;
+		protected CheckBox checkBoxAgree;
 		private LinkLabel linkLabel1;
 		private ToolTip toolTip1;
 		private PictureBox pictureBox2;
@@ -60,11 +60,30 @@ namespace McalIntegration
 			int offset = 0;
 			this.checkBoxAgree.Visible = false;
 
+			// Each unattended mode runs its own configured action list.
+			List<ConfigActionInterface> actions = null;
+			string title = "";
 			if (Program.CommandLineParser.ActionMode == Program.CommandLineParser.ActionModeType.Prepare)
 			{
+				actions = ConfigReader.Config.PrepareActions;
+				title = "Prepare the installed packages for usage within the SIP";
+			}
+			else if (Program.CommandLineParser.ActionMode == Program.CommandLineParser.ActionModeType.UndoPrepare)
+			{
+				actions = ConfigReader.Config.UndoPrepareActions;
+				title = "Undo the preparation of the installed packages";
+			}
+			else if (Program.CommandLineParser.ActionMode == Program.CommandLineParser.ActionModeType.Remove)
+			{
+				actions = ConfigReader.Config.RemoveActions;
+				title = "Remove the installed packages from the SIP";
+			}
+
+			if (actions != null)
+			{
 				////////////////////////////////
-				// prepare SIP
-				foreach (ConfigActionInterface act in ConfigReader.Config.PrepareActions)
+				// prepare, undo prepare or remove
+				foreach (ConfigActionInterface act in actions)
 				{
 					McalPackage pack = DataContainer.GetMcalPackageIfAvailable(act.RelatedPackage);
 					if (pack != null)
@@ -79,7 +98,7 @@ namespace McalIntegration
 				}
 				// offset counts visible rows added, not action sets; with the first section
 				// starting at 0 both are the same here.
-				offset += this.AddActionSetsToGridView(this.ActionSets, offset, "Prepare the installed packages for usage within the SIP");
+				offset += this.AddActionSetsToGridView(this.ActionSets, offset, title);
 			}
 
 			this.progressBar1.Style = ProgressBarStyle.Marquee;
@@ -89,7 +108,7 @@ namespace McalIntegration
 		/// <summary>
 		/// Evaluate the configured finalize actions of the involved packages
 		/// </summary>
-		public void EvaluatePackages()
+		public virtual void EvaluatePackages()
 		{
 			Logging.Headline("Evaluate configured actions of packages...");
 
@@ -160,7 +179,7 @@ namespace McalIntegration
 
 		#region handling functions
 
-		private int AddActionSetsToGridView(List<ActionSet> actionSets, int startIndex, string title)
+		protected int AddActionSetsToGridView(List<ActionSet> actionSets, int startIndex, string title)
 		{
 			int added = 0;
 			// The title row is added only when there are sets from startIndex on, so an empty list
@@ -418,7 +437,7 @@ namespace McalIntegration
 		/// </summary>
 		/// <param name="sender">The source of the event.</param>
 		/// <param name="e">The <see cref="EventArgs"/> instance containing the event data.</param>
-		private void nextBtn_Click(object sender, EventArgs e)
+		protected virtual void nextBtn_Click(object sender, EventArgs e)
 		{
 			if (this.nextBtn.Text == "Start")
 			{
@@ -526,7 +545,7 @@ namespace McalIntegration
 		/// Sets the gui to state after finish.
 		/// </summary>
 		/// <param name="noActionsTaken">if set to <c>true</c> no actions have been executed.</param>
-		private void GuiFinished(bool noActionsTaken)
+		protected virtual void GuiFinished(bool noActionsTaken)
 		{
 			this.nextBtn.Text = "Exit";
 			this.nextBtn.Enabled = true;
@@ -554,7 +573,7 @@ namespace McalIntegration
 			Logging.Flush();
 
 			// here we call the exit in case of automatic execution
-			if (Program.CommandLineParser.ActionMode != Program.CommandLineParser.ActionModeType.Guided)
+			if (Program.CommandLineParser.ActionMode != Program.CommandLineParser.ActionModeType.UserMode)
 				this.nextBtn_Click(this, new EventArgs());
 
 		}
@@ -585,7 +604,7 @@ namespace McalIntegration
 			// Only running-state messages are shown; other feedback kinds are ignored here.
 			switch (fdb.Result)
 			{
-				case ActionSetHandler.Feedback.ResultType.ActionSetRunning:
+				case ActionSetHandler.Feedback.ResultType.Running:
 					this.currentStep.Text = fdb.Message;
 					break;
 			}
@@ -732,7 +751,7 @@ namespace McalIntegration
 
 			// In unattended mode GuiInit has just set the button text to "Start", so this click
 			// starts the run without user input.
-			if (Program.CommandLineParser.ActionMode != Program.CommandLineParser.ActionModeType.Guided)
+			if (Program.CommandLineParser.ActionMode != Program.CommandLineParser.ActionModeType.UserMode)
 				this.nextBtn_Click(this, new EventArgs());
 		}
 		#endregion

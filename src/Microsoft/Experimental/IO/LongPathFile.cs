@@ -48,7 +48,7 @@ namespace Microsoft.Experimental.IO
                 {
                     // The prompt appears only in interactive mode (NoAction) and only while no All
                     // or None answer is stored.
-                    if (resultReadOnlyMsgBox != MessageBoxRO.ResultTypes.All && resultReadOnlyMsgBox != MessageBoxRO.ResultTypes.None && Program.CommandLineParser.ActionMode == ActionModes.NoAction)
+                    if (resultReadOnlyMsgBox != MessageBoxRO.ResultTypes.All && resultReadOnlyMsgBox != MessageBoxRO.ResultTypes.None && Program.CommandLineParser.ActionMode == Program.CommandLineParser.ActionModeType.UserMode)
                     {
                         MessageBoxRO msg = new MessageBoxRO("Following path is read only, but tool needs writing access to it:\n" + normalizedPath + "\n\nBy choosing 'Yes' the read-only flag will be removed for this path only. By choosing 'Yes to All' read-only flags will be removed for all files/paths this tool needs access to. If you choose 'No', exceptions will be thrown and stored in logfile for further analysis.", "Remove read-only file attribute");
                         msg.ShowDialog();
@@ -56,7 +56,7 @@ namespace Microsoft.Experimental.IO
                     }
 
                     // In any mode other than NoAction the flag is cleared without asking.
-                    if (resultReadOnlyMsgBox == MessageBoxRO.ResultTypes.All || resultReadOnlyMsgBox == MessageBoxRO.ResultTypes.Yes || Program.CommandLineParser.ActionMode != ActionModes.NoAction)
+                    if (resultReadOnlyMsgBox == MessageBoxRO.ResultTypes.All || resultReadOnlyMsgBox == MessageBoxRO.ResultTypes.Yes || Program.CommandLineParser.ActionMode != Program.CommandLineParser.ActionModeType.UserMode)
                     {
                         // Setting Normal replaces all attributes, so Hidden or System flags are
                         // cleared along with ReadOnly.
@@ -85,14 +85,14 @@ namespace Microsoft.Experimental.IO
             LongPathCommon.TryGetFileAttributes(normalizedPath, out fileAttributes);
             if (fileAttributes.HasFlag(FileAttributes.ReadOnly))
             {
-                if (resultReadOnlyMsgBox != MessageBoxRO.ResultTypes.All && resultReadOnlyMsgBox != MessageBoxRO.ResultTypes.None && Program.CommandLineParser.ActionMode == ActionModes.NoAction)
+                if (resultReadOnlyMsgBox != MessageBoxRO.ResultTypes.All && resultReadOnlyMsgBox != MessageBoxRO.ResultTypes.None && Program.CommandLineParser.ActionMode == Program.CommandLineParser.ActionModeType.UserMode)
                 {
                     MessageBoxRO msg = new MessageBoxRO("Following path is read only, but tool needs to delete it:\n" + normalizedPath + "\n\nBy choosing 'Yes' the read-only flag will be removed for this path only. By choosing 'Yes to All' read-only flags will be removed for all files/paths this tool needs acces to. If you choose 'No', exceptions will be thrown and stored in logfile for further analysis.", "Delete read-only file");
                     msg.ShowDialog();
                     resultReadOnlyMsgBox = msg.Result;
                 }
 
-                if (resultReadOnlyMsgBox == MessageBoxRO.ResultTypes.All || resultReadOnlyMsgBox == MessageBoxRO.ResultTypes.Yes || Program.CommandLineParser.ActionMode != ActionModes.NoAction)
+                if (resultReadOnlyMsgBox == MessageBoxRO.ResultTypes.All || resultReadOnlyMsgBox == MessageBoxRO.ResultTypes.Yes || Program.CommandLineParser.ActionMode != Program.CommandLineParser.ActionModeType.UserMode)
                 {
                     LongPathCommon.TrySetFileAttributes(normalizedPath, System.IO.FileAttributes.Normal);
                 }
@@ -119,14 +119,14 @@ namespace Microsoft.Experimental.IO
             LongPathCommon.TryGetFileAttributes(normalizedPath, out fileAttributes);
             if (fileAttributes.HasFlag(FileAttributes.ReadOnly))
             {
-                if (resultReadOnlyMsgBox != MessageBoxRO.ResultTypes.All && resultReadOnlyMsgBox != MessageBoxRO.ResultTypes.None && Program.CommandLineParser.ActionMode == ActionModes.NoAction)
+                if (resultReadOnlyMsgBox != MessageBoxRO.ResultTypes.All && resultReadOnlyMsgBox != MessageBoxRO.ResultTypes.None && Program.CommandLineParser.ActionMode == Program.CommandLineParser.ActionModeType.UserMode)
                 {
                     MessageBoxRO msg = new MessageBoxRO("Following path is read only, but tool needs to delete it:\n" + normalizedPath + "\n\nBy choosing 'Yes' the read-only flag will be removed for this path only. By choosing 'Yes to All' read-only flags will be removed for all files/paths this tool needs acces to. If you choose 'No', exceptions will be thrown and stored in logfile for further analysis.", "Delete read-only directory");
                     msg.ShowDialog();
                     resultReadOnlyMsgBox = msg.Result;
                 }
 
-                if (resultReadOnlyMsgBox == MessageBoxRO.ResultTypes.All || resultReadOnlyMsgBox == MessageBoxRO.ResultTypes.Yes || Program.CommandLineParser.ActionMode != ActionModes.NoAction)
+                if (resultReadOnlyMsgBox == MessageBoxRO.ResultTypes.All || resultReadOnlyMsgBox == MessageBoxRO.ResultTypes.Yes || Program.CommandLineParser.ActionMode != Program.CommandLineParser.ActionModeType.UserMode)
                 {
                     LongPathCommon.TrySetFileAttributes(normalizedPath, System.IO.FileAttributes.Normal);
                 }
@@ -176,14 +176,14 @@ namespace Microsoft.Experimental.IO
             // overwritten. The source may stay read-only.
             if (Exists(normalizedDestinationPath) && fileAttributes.HasFlag(FileAttributes.ReadOnly))
             {
-                if (resultReadOnlyMsgBox != MessageBoxRO.ResultTypes.All && resultReadOnlyMsgBox != MessageBoxRO.ResultTypes.None && Program.CommandLineParser.ActionMode == ActionModes.NoAction)
+                if (resultReadOnlyMsgBox != MessageBoxRO.ResultTypes.All && resultReadOnlyMsgBox != MessageBoxRO.ResultTypes.None && Program.CommandLineParser.ActionMode == Program.CommandLineParser.ActionModeType.UserMode)
                 {
                     MessageBoxRO msg = new MessageBoxRO("Following path is read only, but tool needs to copy files to it:\n" + normalizedDestinationPath + "\n\nBy choosing 'Yes' the read-only flag will be removed for this path only. By choosing 'Yes to All' read-only flags will be removed for all files/paths this tool needs acces to. If you choose 'No', exceptions will be thrown and stored in logfile for further analysis.", "Remove read-only flag");
                     msg.ShowDialog();
                     resultReadOnlyMsgBox = msg.Result;
                 }
 
-                if (resultReadOnlyMsgBox == MessageBoxRO.ResultTypes.All || resultReadOnlyMsgBox == MessageBoxRO.ResultTypes.Yes || Program.CommandLineParser.ActionMode != ActionModes.NoAction)
+                if (resultReadOnlyMsgBox == MessageBoxRO.ResultTypes.All || resultReadOnlyMsgBox == MessageBoxRO.ResultTypes.Yes || Program.CommandLineParser.ActionMode != Program.CommandLineParser.ActionModeType.UserMode)
                 {
                     LongPathCommon.TrySetFileAttributes(normalizedDestinationPath, System.IO.FileAttributes.Normal);
                 }
