@@ -333,7 +333,8 @@ namespace McalIntegration
                                     {
                                         // in case of undo, we need to delete the file, thad has been copied before during action execution
                                         Logging.Log(2, "Delete", targetFilePath);
-                                        FileDirectoryExt.DeleteDirectoryLong(targetFilePath, backgroundWorker);
+                                        if (FileDirectoryExt.ExistsFile(targetFilePath))
+                                            FileDirectoryExt.DeleteFileLong(targetFilePath);
 
                                     }
                                     else

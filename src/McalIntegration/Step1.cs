@@ -313,12 +313,16 @@ namespace McalIntegration
         private Int32 CreateGridViewPackage(McalPackage cmp)
         {
             Int32 firstRow;
-            firstRow = dataGridView1.Rows.Add(new string[] { cmp.Summary, "", "" });
-            dataGridView1.Rows.Add(new string[] { cmp.Description, "", "" });
-            dataGridView1.Rows.Add(new string[] { "", "", "" });
+            firstRow = dataGridView1.Rows.Add();
+            dataGridView1.Rows.Add();
+            dataGridView1.Rows.Add();
             dataGridView1.Rows[firstRow].Tag = cmp;
             dataGridView1.Rows[firstRow + 1].Tag = cmp;
             dataGridView1.Rows[firstRow + 2].Tag = cmp;
+            // The texts go in once the rows carry the package: Mono's grid raises
+            // CellValueChanged for them, and the handler reads the package from the tag.
+            dataGridView1.Rows[firstRow].Cells[GridView_NameDescription_Id].Value = cmp.Summary;
+            dataGridView1.Rows[firstRow + 1].Cells[GridView_NameDescription_Id].Value = cmp.Description;
             return firstRow;
         }
         /// <summary>

@@ -100,20 +100,27 @@ namespace McalIntegration
 				return;
 			}
 
-			this.Hide();
-			Program.lastForm = this;
-			Program.step3Form.RemoveMcalFromSip = this.RemoveMcalFromSip;
-			Program.step3Form.LoadData();
-			DialogResult dialogResult = Program.step3Form.ShowDialog();
-			if (dialogResult == DialogResult.Retry)
+			try
 			{
-				Program.step3Form.Hide();
-				this.CenterToScreen();
-				this.Show();
-				Program.lastForm = Program.step3Form;
-				this.BringToFront();
+				this.Hide();
+				Program.lastForm = this;
+				Program.step3Form.RemoveMcalFromSip = this.RemoveMcalFromSip;
+				Program.step3Form.LoadData();
+				DialogResult dialogResult = Program.step3Form.ShowDialog();
+				if (dialogResult == DialogResult.Retry)
+				{
+					Program.step3Form.Hide();
+					this.CenterToScreen();
+					this.Show();
+					Program.lastForm = Program.step3Form;
+					this.BringToFront();
+				}
+				else
+				{
+					this.Close();
+				}
 			}
-			else
+			catch
 			{
 				this.Close();
 			}

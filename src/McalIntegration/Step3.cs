@@ -149,25 +149,32 @@ namespace McalIntegration
         /// </summary>
         private void ShowStep4()
         {
-            Program.step4Form.RemoveMcalFromSip = RemoveMcalFromSip;
-            Program.step4Form.EvaluatePackages();
-            this.Hide();
-            Program.lastForm = this;
-            DialogResult dialogResult = Program.step4Form.ShowDialog();
-            if (dialogResult == DialogResult.Retry)
+            try
             {
-                Program.step4Form.Hide();
-                if (!HasBswmd)
+                Program.step4Form.RemoveMcalFromSip = RemoveMcalFromSip;
+                Program.step4Form.EvaluatePackages();
+                this.Hide();
+                Program.lastForm = this;
+                DialogResult dialogResult = Program.step4Form.ShowDialog();
+                if (dialogResult == DialogResult.Retry)
                 {
-                    this.DialogResult = DialogResult.Retry;
-                    return;
+                    Program.step4Form.Hide();
+                    if (!HasBswmd)
+                    {
+                        this.DialogResult = DialogResult.Retry;
+                        return;
+                    }
+                    this.CenterToScreen();
+                    this.Show();
+                    Program.lastForm = Program.step4Form;
+                    this.BringToFront();
                 }
-                this.CenterToScreen();
-                this.Show();
-                Program.lastForm = Program.step4Form;
-                this.BringToFront();
+                else
+                {
+                    Close();
+                }
             }
-            else
+            catch
             {
                 Close();
             }

@@ -1,0 +1,1 @@
+#define CAN_DEV_ERROR_DETECT STD_ON

@@ -1,0 +1,1 @@
+#define DIO_DEV_ERROR_DETECT STD_ON

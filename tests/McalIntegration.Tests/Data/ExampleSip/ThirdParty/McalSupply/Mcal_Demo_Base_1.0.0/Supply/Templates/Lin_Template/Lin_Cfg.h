@@ -1,0 +1,1 @@
+#define LIN_DEV_ERROR_DETECT STD_ON
