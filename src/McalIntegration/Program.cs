@@ -29,7 +29,35 @@ namespace McalIntegration
         {
             Program.ExitCode = eCode;
             lockExitCode = true;
+            int openForms = Application.OpenForms.Count;
             Application.Exit();
+            // Mono's Application.Exit disposes the forms, and its quit message ends only the
+            // innermost message loop, while the loop of each step shown below it waits for a quit
+            // of its own: each loop that goes idle gets one.
+            if (openForms > 0 && Type.GetType("Mono.Runtime") != null)
+            {
+                Application.Idle -= PassQuitOn;
+                Application.Idle += PassQuitOn;
+            }
+        }
+
+        /// <summary>
+        /// A short-lived dialog sends a quit message through its own window, which the message
+        /// loop of a disposed form cannot do any more.
+        /// </summary>
+        private static void PassQuitOn(object sender, EventArgs e)
+        {
+            using (Form closer = new Form() { ShowInTaskbar = false })
+            {
+                closer.Shown += delegate { Application.Exit(); };
+                try
+                {
+                    closer.ShowDialog();
+                }
+                catch (ObjectDisposedException)
+                {
+                }
+            }
         }
 
         /// <summary>

@@ -80,35 +80,12 @@ namespace McalIntegration
             }
             catch (Exception ex)
             {
-                // A disposed form is no error: Program.Exit has ended the wizard (see below).
+                // Under Mono, Program.Exit disposes the forms shown modally: that is no error.
                 if (!this.IsDisposed)
                 {
                     Logging.Error("Exception", ex.Message);
                     Close();
                     Program.SetExitCode(Program.ExitCodes.ERROR);
-                }
-            }
-            if (this.IsDisposed)
-            {
-                EndMainLoop();
-            }
-        }
-        /// <summary>
-        /// Under Mono, Program.Exit called from a later step disposes all forms, and its quit
-        /// message ends only the innermost dialog loop. A short-lived dialog that exits again
-        /// passes the quit on to the message loop of this main form.
-        /// </summary>
-        private static void EndMainLoop()
-        {
-            using (Form closer = new Form() { ShowInTaskbar = false })
-            {
-                closer.Shown += delegate { Application.Exit(); };
-                try
-                {
-                    closer.ShowDialog();
-                }
-                catch (ObjectDisposedException)
-                {
                 }
             }
         }

@@ -41,6 +41,7 @@ namespace McalIntegration
         public void LoadData()
         {
             CreateControls(DataContainer.McalPackages);
+            dataGridView1.AutoResizeRows();
         }
         #endregion Constructor
 

@@ -19,6 +19,7 @@
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
+#include <strings.h>
 #include <sys/stat.h>
 #include <unistd.h>
 
@@ -56,11 +57,14 @@ typedef struct
     WCHAR cAlternateFileName[14];
 } WIN32_FIND_DATAW;
 
+/* A search: the matching names of one folder, read at once and sorted without regard to case as
+   an NTFS listing is. */
 typedef struct
 {
-    DIR *dir;
     char folder[PATH_MAX];
-    char pattern[PATH_MAX];
+    struct dirent **names;
+    int count;
+    int next;
 } FIND_HANDLE;
 
 /* UTF-16 to UTF-8; returns 0 when the result does not fit. */
@@ -383,33 +387,49 @@ DWORD GetFullPathNameW(const WCHAR *lpFileName, DWORD nBufferLength, WCHAR *lpBu
     return (DWORD)length;
 }
 
-/* Fills data with the next entry that matches the handle's pattern; errno 18 when none is left. */
+static int by_name(const struct dirent **a, const struct dirent **b)
+{
+    return strcasecmp((*a)->d_name, (*b)->d_name);
+}
+
+/* Fills data with the next entry of the search; errno 18 when none is left. */
 static BOOL find_next(FIND_HANDLE *handle, WIN32_FIND_DATAW *data)
 {
-    struct dirent *entry;
-    errno = 0;
-    while ((entry = readdir(handle->dir)) != NULL)
+    if (handle->next >= handle->count)
+        return fail(ERROR_NO_MORE_FILES);
+    const char *name = handle->names[handle->next++]->d_name;
+    char path[PATH_MAX * 2];
+    struct stat st;
+    snprintf(path, sizeof path, "%s/%s", handle->folder, name);
+    memset(data, 0, sizeof *data);
+    if (stat(path, &st) == 0)
     {
-        if (fnmatch(handle->pattern, entry->d_name, 0) != 0)
-            continue;
-        char path[PATH_MAX * 2];
-        struct stat st;
-        snprintf(path, sizeof path, "%s/%s", handle->folder, entry->d_name);
-        memset(data, 0, sizeof *data);
-        if (stat(path, &st) == 0)
-        {
-            data->dwFileAttributes = attributes_of(&st);
-            data->nFileSizeHigh = (DWORD)((uint64_t)st.st_size >> 32);
-            data->nFileSizeLow = (DWORD)((uint64_t)st.st_size & 0xFFFFFFFFu);
-        }
-        else
-        {
-            data->dwFileAttributes = FILE_ATTRIBUTE_NORMAL;
-        }
-        to_utf16(entry->d_name, data->cFileName, 260);
-        return 1;
+        data->dwFileAttributes = attributes_of(&st);
+        data->nFileSizeHigh = (DWORD)((uint64_t)st.st_size >> 32);
+        data->nFileSizeLow = (DWORD)((uint64_t)st.st_size & 0xFFFFFFFFu);
     }
-    return fail(errno ? win32_error(errno, handle->folder) : ERROR_NO_MORE_FILES);
+    else
+    {
+        data->dwFileAttributes = FILE_ATTRIBUTE_NORMAL;
+    }
+    to_utf16(name, data->cFileName, 260);
+    return 1;
+}
+
+static void free_search(FIND_HANDLE *handle)
+{
+    for (int i = 0; i < handle->count; i++)
+        free(handle->names[i]);
+    free(handle->names);
+    free(handle);
+}
+
+/* scandir filter: the last part of the searched path, a pattern such as *, is kept here. */
+static __thread const char *search_pattern;
+
+static int matches_pattern(const struct dirent *entry)
+{
+    return fnmatch(search_pattern, entry->d_name, 0) == 0;
 }
 
 intptr_t FindFirstFileW(const WCHAR *lpFileName, WIN32_FIND_DATAW *lpFindFileData)
@@ -427,19 +447,13 @@ intptr_t FindFirstFileW(const WCHAR *lpFileName, WIN32_FIND_DATAW *lpFindFileDat
         return -1;
     }
     char *slash = strrchr(path, '/');
+    search_pattern = slash ? slash + 1 : path;
     if (slash == NULL)
-    {
         snprintf(handle->folder, sizeof handle->folder, ".");
-        snprintf(handle->pattern, sizeof handle->pattern, "%s", path);
-    }
     else
-    {
-        snprintf(handle->pattern, sizeof handle->pattern, "%s", slash + 1);
-        *(slash == path ? slash + 1 : slash) = 0;
-        snprintf(handle->folder, sizeof handle->folder, "%s", path);
-    }
-    handle->dir = opendir(handle->folder);
-    if (handle->dir == NULL)
+        snprintf(handle->folder, sizeof handle->folder, "%.*s", (int)(slash == path ? 1 : slash - path), path);
+    handle->count = scandir(handle->folder, &handle->names, matches_pattern, by_name);
+    if (handle->count < 0)
     {
         int code = errno == ENOENT || errno == ENOTDIR ? ERROR_PATH_NOT_FOUND : win32_error(errno, handle->folder);
         free(handle);
@@ -448,10 +462,8 @@ intptr_t FindFirstFileW(const WCHAR *lpFileName, WIN32_FIND_DATAW *lpFindFileDat
     }
     if (!find_next(handle, lpFindFileData))
     {
-        int code = errno == ERROR_NO_MORE_FILES ? ERROR_FILE_NOT_FOUND : errno;
-        closedir(handle->dir);
-        free(handle);
-        errno = code;
+        free_search(handle);
+        errno = ERROR_FILE_NOT_FOUND;
         return -1;
     }
     return (intptr_t)handle;
@@ -464,8 +476,6 @@ BOOL FindNextFileW(intptr_t hFindFile, WIN32_FIND_DATAW *lpFindFileData)
 
 BOOL FindClose(intptr_t hFindFile)
 {
-    FIND_HANDLE *handle = (FIND_HANDLE *)hFindFile;
-    closedir(handle->dir);
-    free(handle);
+    free_search((FIND_HANDLE *)hFindFile);
     return 1;
 }
