@@ -31,13 +31,22 @@ namespace McalIntegration
             lockExitCode = true;
             int openForms = Application.OpenForms.Count;
             Application.Exit();
-            // Mono's Application.Exit disposes the forms, and its quit message ends only the
-            // innermost message loop, while the loop of each step shown below it waits for a quit
-            // of its own: each loop that goes idle gets one.
-            if (openForms > 0 && Type.GetType("Mono.Runtime") != null)
+            if (Type.GetType("Mono.Runtime") != null)
             {
-                Application.Idle -= PassQuitOn;
-                Application.Idle += PassQuitOn;
+                // Mono's Application.Exit disposes the forms, and its quit message ends only the
+                // innermost message loop, while the loop of each step shown below it waits for a
+                // quit of its own: each loop that goes idle gets one.
+                if (openForms > 0)
+                {
+                    Application.Idle -= PassQuitOn;
+                    Application.Idle += PassQuitOn;
+                }
+                // With no loop running, Mono raises no ThreadExit, which StartGui waits for: a
+                // loop that ends on the quit at once raises it.
+                else if (!ExitFinished)
+                {
+                    Application.Run(new ApplicationContext());
+                }
             }
         }
 
