@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using McalIntegration;
 using Xunit;
 using static McalIntegration.Tests.TestSip;
@@ -36,6 +37,34 @@ namespace McalIntegration.Tests
 
             Assert.False(Directory.Exists(Path.Combine(root, "Sip", "Supply", "Mcal_New_1.0")));
             Assert.Equal("", package.PathInSip_Rel);
+        }
+
+        [Fact]
+        public void Step2_removes_and_installs_the_packages_as_chosen()
+        {
+            string sip = CopyExampleSip();
+            string delivery = Path.Combine(Path.GetDirectoryName(sip), "Delivery", "Mcal_Demo_Base_1.0.0");
+            Write(Path.Combine(delivery, "Supply", "New.txt"), "new");
+            Load(ExampleConfig(sip));
+            DataContainer.MatchPackages(ConfigReader.Config.PackageSets[0]);
+            DataContainer.GetMcalPackageIfAvailable(1).OverallActionSelected = McalPackage.OverallAction.IDs.REPLACE;
+            DataContainer.GetMcalPackageIfAvailable(1).CopyFrom_Abs = Win(delivery);
+            DataContainer.GetMcalPackageIfAvailable(2).OverallActionSelected = McalPackage.OverallAction.IDs.KEEP;
+            DataContainer.McalPackages[2].OverallActionSelected = McalPackage.OverallAction.IDs.REMOVE;
+
+            using (Step2 step2 = new Step2())
+            {
+                step2.EvaluatePackages();
+                Assert.Equal(new[] { "Remove the base package", "Remove unknown package", "Copy the base package into the SIP" }, step2.ActionSets.Select(a => a.Action.Summary));
+                foreach (ActionSet actionSet in step2.ActionSets)
+                {
+                    ActionSetHandler.Execute(actionSet, null);
+                }
+            }
+
+            string supply = Path.Combine(sip, "ThirdParty", "McalSupply");
+            Assert.Equal(new[] { "Mcal_Demo_Base_1.0.0", "Mcal_Demo_Extra_2.1" }, Directory.GetDirectories(supply).Select(Path.GetFileName).OrderBy(n => n));
+            Assert.Equal(new[] { "New.txt" }, Directory.GetFiles(Path.Combine(supply, "Mcal_Demo_Base_1.0.0", "Supply")).Select(Path.GetFileName));
         }
 
         [Fact]
