@@ -169,7 +169,7 @@ namespace McalIntegration
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "3rdParty McalIntegrationHelper";
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.Step3_FormClosing);
-            this.Shown += new System.EventHandler(this.Step3_Shown);
+            this.VisibleChanged += new System.EventHandler(this.Step3_VisibleChanged);
             ((System.ComponentModel.ISupportInitialize)(this.pictureBox2)).EndInit();
             this.menuStrip2.ResumeLayout(false);
             this.menuStrip2.PerformLayout();

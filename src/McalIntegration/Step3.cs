@@ -205,13 +205,14 @@ namespace McalIntegration
         }
 
         /// <summary>
-        /// A config without a Bswmd element goes straight on to step 4.
+        /// A config without a Bswmd element goes straight on to step 4, each time this step is
+        /// shown (Shown is raised only the first time).
         /// </summary>
-        private void Step3_Shown(object sender, EventArgs e)
+        private void Step3_VisibleChanged(object sender, EventArgs e)
         {
-            if (!HasBswmd)
+            if (this.Visible && !HasBswmd)
             {
-                nextBtn_Click(this, new EventArgs());
+                BeginInvoke(new MethodInvoker(() => nextBtn_Click(this, new EventArgs())));
             }
         }
         #endregion Events
