@@ -35,6 +35,7 @@ namespace McalIntegration
             // 
             // folderSelection1
             // 
+            this.folderSelection1.Dock = System.Windows.Forms.DockStyle.Top;
             this.folderSelection1.Hint = "";
             this.folderSelection1.Label = "Folder:";
             this.folderSelection1.Location = new System.Drawing.Point(12, 12);
