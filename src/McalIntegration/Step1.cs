@@ -37,6 +37,9 @@ namespace McalIntegration
         {
             InitializeComponent();
             Program.step1Form = this;
+            // Mono makes the form's BindingContext only when the first combo edit asks for it; the
+            // grid then rebinds and drops that edit, so the first click opened no list.
+            BindingContext = new BindingContext();
         }
         public void LoadData()
         {
@@ -231,6 +234,20 @@ namespace McalIntegration
                     // CellValueChanged. That fills the path cell and runs ValidateUserSettings for
                     // this package during construction.
                     perfomAction.Value = cmp.OverallActionSelected; // fires CellValueChanged()
+                }
+            }
+            // A cell made editable in a read-only column or row frees them under .NET, which locks
+            // their other cells instead. Mono's grid edits no cell of a read-only column or row, so
+            // the package dropdowns never opened: the same is done here.
+            dataGridView1.Columns[GridView_StatusText_Id].ReadOnly = false;
+            foreach (DataGridViewRow row in dataGridView1.Rows)
+            {
+                bool choosable = row.Cells[GridView_StatusText_Id] is DataGridViewComboBoxCell;
+                row.Cells[GridView_StatusText_Id].ReadOnly = !choosable;
+                if (choosable)
+                {
+                    row.ReadOnly = false;
+                    row.Cells[GridView_Action_Id].ReadOnly = true;
                 }
             }
             // Removing everything is offered only when at least one MCAL package is present in the
@@ -531,6 +548,9 @@ namespace McalIntegration
                                 if (folderBrowserDialogAdvanced1.SelectedPath != "")
                                 {
                                     dataGridViewCell_tmp2.Value = folderBrowserDialogAdvanced1.SelectedPath;
+                                    // Mono commits the editing text box on leaving the cell, dirty
+                                    // or not: it gets the chosen path instead of the old text.
+                                    ((DataGridView)sender).RefreshEdit();
                                 }
                             }
                             ((DataGridView)sender).Rows[0].Cells[0].Selected = true;   // clear visible selection                    
@@ -681,12 +701,38 @@ namespace McalIntegration
             {
                 comboBoxCell.Enter -= new EventHandler(ctrl_Enter);
                 comboBoxCell.Enter += new EventHandler(ctrl_Enter);
+                // Mono's editing combo never marks the cell dirty, so a pick reached no
+                // CellValueChanged, and leaving the cell committed the shown text instead of the
+                // value. Mono makes a new editing control for each edit.
+                if (Type.GetType("Mono.Runtime") != null)
+                {
+                    comboBoxCell.SelectionChangeCommitted += new EventHandler(ctrl_SelectionChangeCommitted);
+                    comboBoxCell.DropDownClosed += new EventHandler(ctrl_DropDownClosed);
+                }
             }
         }
 
         void ctrl_Enter(object sender, EventArgs e)
         {
             (sender as ComboBox).DroppedDown = true;
+        }
+
+        /// <summary>
+        /// Under Mono: writes the pick into the cell, as .NET commits it.
+        /// </summary>
+        void ctrl_SelectionChangeCommitted(object sender, EventArgs e)
+        {
+            ComboBox comboBox = (ComboBox)sender;
+            dataGridView1.CurrentCell.Value = comboBox.SelectedValue ?? comboBox.SelectedItem;
+        }
+
+        /// <summary>
+        /// Under Mono: ends the edit without a commit once the list is closed, so the next click goes
+        /// to the cell it hits.
+        /// </summary>
+        void ctrl_DropDownClosed(object sender, EventArgs e)
+        {
+            BeginInvoke(new MethodInvoker(() => dataGridView1.CancelEdit()));
         }
         #endregion open combobox and prevent double click requirement
 
