@@ -64,6 +64,7 @@ namespace McalIntegration
                 Program.step1Form.LoadData();
                 Program.step0Form.Hide();
                 Program.lastForm = Program.step0Form;
+                Program.step1Form.DialogResult = DialogResult.None; // Mono's ShowDialog would return the last showing's result, such as Retry
                 DialogResult dialogResult = Program.step1Form.ShowDialog();
                 if (dialogResult == DialogResult.Retry)
                 {

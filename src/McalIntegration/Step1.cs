@@ -760,6 +760,7 @@ namespace McalIntegration
                     Program.step2Form.EvaluatePackagesAndExecuteActions();
                 }
          
+                Program.step2Form.DialogResult = DialogResult.None; // Mono's ShowDialog would return the last showing's result, such as Retry
                 DialogResult dialogResult = Program.step2Form.ShowDialog();
                 if (dialogResult == DialogResult.Retry)
                 {
@@ -834,6 +835,7 @@ namespace McalIntegration
                 Program.step2Form.RemoveMcalFromSip = true;
                 Program.step2Form.EvaluatePackages();
 
+                Program.step2Form.DialogResult = DialogResult.None; // Mono's ShowDialog would return the last showing's result, such as Retry
                 DialogResult dialogResult = Program.step2Form.ShowDialog();
                 if (dialogResult == DialogResult.Retry)
                 {

@@ -106,6 +106,7 @@ namespace McalIntegration
 				Program.lastForm = this;
 				Program.step3Form.RemoveMcalFromSip = this.RemoveMcalFromSip;
 				Program.step3Form.LoadData();
+				Program.step3Form.DialogResult = DialogResult.None; // Mono's ShowDialog would return the last showing's result, such as Retry
 				DialogResult dialogResult = Program.step3Form.ShowDialog();
 				if (dialogResult == DialogResult.Retry)
 				{

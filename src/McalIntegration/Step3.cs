@@ -155,6 +155,7 @@ namespace McalIntegration
                 Program.step4Form.EvaluatePackages();
                 this.Hide();
                 Program.lastForm = this;
+                Program.step4Form.DialogResult = DialogResult.None; // Mono's ShowDialog would return the last showing's result, such as Retry
                 DialogResult dialogResult = Program.step4Form.ShowDialog();
                 if (dialogResult == DialogResult.Retry)
                 {

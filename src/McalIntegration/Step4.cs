@@ -488,8 +488,9 @@ namespace McalIntegration
 		private void Step4_FormClosed(object sender, FormClosedEventArgs e)
 		{
 			// Closing exits the program only when no set is waiting or running; CloseReason.None
-			// is excluded.
-			if (this.GetNextActionSet() == null && this.GetRunningActionSet() == null && e.CloseReason != CloseReason.None)
+			// is excluded. Step 2 in user mode (its button reads Next>>) leads on to step 3, so its
+			// close leaves the code that steps 3 and 4 set, such as CANCEL, standing.
+			if (this.GetNextActionSet() == null && this.GetRunningActionSet() == null && e.CloseReason != CloseReason.None && this.nextBtn.Text == "Exit")
 			{
 				Program.Exit(Program.ExitCodes.OK);
 			}
