@@ -63,8 +63,14 @@ namespace McalIntegration.Tests
             Write(target, "old");
             new FileInfo(target).IsReadOnly = true;
             Program.CommandLineParser.ActionMode = Program.CommandLineParser.ActionModeType.Prepare;
-
-            FileDirectoryExt.CopyFileLong(Win(source), Win(target), true);
+            try
+            {
+                FileDirectoryExt.CopyFileLong(Win(source), Win(target), true);
+            }
+            finally
+            {
+                Program.CommandLineParser.ActionMode = Program.CommandLineParser.ActionModeType.UserMode;
+            }
 
             Assert.Equal("new", File.ReadAllText(target));
         }
