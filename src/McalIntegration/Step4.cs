@@ -489,8 +489,10 @@ namespace McalIntegration
 		{
 			// Closing exits the program only when no set is waiting or running; CloseReason.None
 			// is excluded. Step 2 in user mode (its button reads Next>>) leads on to step 3, so its
-			// close leaves the code that steps 3 and 4 set, such as CANCEL, standing.
-			if (this.GetNextActionSet() == null && this.GetRunningActionSet() == null && e.CloseReason != CloseReason.None && this.nextBtn.Text == "Exit")
+			// close leaves the code that steps 3 and 4 set, such as CANCEL, standing. Mono raises
+			// Back's close (DialogResult Retry) with UserClosing instead of None, so Retry is
+			// excluded as well.
+			if (this.GetNextActionSet() == null && this.GetRunningActionSet() == null && e.CloseReason != CloseReason.None && this.DialogResult != DialogResult.Retry && this.nextBtn.Text == "Exit")
 			{
 				Program.Exit(Program.ExitCodes.OK);
 			}
@@ -729,6 +731,13 @@ namespace McalIntegration
 		/// <param name="e">The <see cref="EventArgs"/> instance containing the event data.</param>
 		private void linkLabel1_Click(object sender, EventArgs e)
 		{
+			// Mono's Process.Start runs the path itself instead of opening the document, so the log
+			// goes to the desktop's opener, which needs the path with '/'.
+			if (Type.GetType("Mono.Runtime") != null)
+			{
+				Process.Start("xdg-open", "\"" + Logging.Logging_FilePathAbs.Replace('\\', '/') + "\"");
+				return;
+			}
 			Process.Start(Logging.Logging_FilePathAbs);
 		}
 
