@@ -58,16 +58,15 @@ namespace Microsoft.Experimental.IO
                     // In any mode other than NoAction the flag is cleared without asking.
                     if (resultReadOnlyMsgBox == MessageBoxRO.ResultTypes.All || resultReadOnlyMsgBox == MessageBoxRO.ResultTypes.Yes || Program.CommandLineParser.ActionMode != Program.CommandLineParser.ActionModeType.UserMode)
                     {
-                        // Setting Normal replaces all attributes, so Hidden or System flags are
-                        // cleared along with ReadOnly.
-                        LongPathCommon.TrySetFileAttributes(normalizedPath, System.IO.FileAttributes.Normal);
+                        // Only ReadOnly is cleared; Hidden, System and the other flags stay.
+                        LongPathCommon.TrySetFileAttributes(normalizedPath, fileAttributes & ~FileAttributes.ReadOnly);
                     }
                 }
                 else
                 {
                     // With askToChange false the flag is cleared silently, whatever the mode or
                     // stored answer.
-                    LongPathCommon.TrySetFileAttributes(normalizedPath, System.IO.FileAttributes.Normal);
+                    LongPathCommon.TrySetFileAttributes(normalizedPath, fileAttributes & ~FileAttributes.ReadOnly);
                 }             
             }
         }
@@ -174,7 +173,7 @@ namespace Microsoft.Experimental.IO
             LongPathCommon.TryGetFileAttributes(normalizedDestinationPath, out fileAttributes);
             // Only the destination is checked, and only when it already exists and would be
             // overwritten. The source may stay read-only.
-            if (Exists(normalizedDestinationPath) && fileAttributes.HasFlag(FileAttributes.ReadOnly))
+            if (overwrite && Exists(normalizedDestinationPath) && fileAttributes.HasFlag(FileAttributes.ReadOnly))
             {
                 if (resultReadOnlyMsgBox != MessageBoxRO.ResultTypes.All && resultReadOnlyMsgBox != MessageBoxRO.ResultTypes.None && Program.CommandLineParser.ActionMode == Program.CommandLineParser.ActionModeType.UserMode)
                 {
@@ -249,7 +248,13 @@ namespace Microsoft.Experimental.IO
 
             // The stream's async flag must match how the handle was opened, so it is taken from
             // the same options.
-            return new FileStream(handle, access, bufferSize, (options & FileOptions.Asynchronous) == FileOptions.Asynchronous);
+            var stream = new FileStream(handle, access, bufferSize, (options & FileOptions.Asynchronous) == FileOptions.Asynchronous);
+            // Append writes from the end of the file, as with .Net.
+            if (mode == FileMode.Append)
+            {
+                stream.Seek(0, SeekOrigin.End);
+            }
+            return stream;
         }
 
         private static SafeFileHandle GetFileHandle(string normalizedPath, FileMode mode, FileAccess access, FileShare share, FileOptions options)
@@ -257,8 +262,9 @@ namespace Microsoft.Experimental.IO
             var accessValue = GetUnderlyingAccess(access);
             
             // FileMode, FileShare and FileOptions are cast straight to the Win32 creation
-            // disposition, share mode and flags. This relies on their numeric values matching.
-            var safeHandle = NativeMethods.CreateFile(normalizedPath, accessValue, (uint)share, IntPtr.Zero, (uint)mode, (uint)options, IntPtr.Zero);
+            // disposition, share mode and flags. This relies on their numeric values matching,
+            // which Append has no match for: it opens as OpenOrCreate (OPEN_ALWAYS).
+            var safeHandle = NativeMethods.CreateFile(normalizedPath, accessValue, (uint)share, IntPtr.Zero, (uint)(mode == FileMode.Append ? FileMode.OpenOrCreate : mode), (uint)options, IntPtr.Zero);
 
             if (safeHandle.IsInvalid)
             {
