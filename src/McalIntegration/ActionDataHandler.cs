@@ -230,10 +230,10 @@ namespace McalIntegration
                             retStr += _s;
                             skip = false;
                         }
-                        else if (_s != "" && i > 0)
+                        else if (i > 0)
                         {
-                            // Puts back the '?' that Split removed between two literal segments.
-                            // An empty segment, from "??", gets none back.
+                            // Puts back the '?' that Split removed between two literal segments,
+                            // also in front of an empty one, as from "??".
                             retStr += '?' + _s;
                         }
                         else

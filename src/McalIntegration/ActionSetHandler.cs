@@ -395,13 +395,14 @@ namespace McalIntegration
                 {                
                     string path = ActionDataHandler.ReplaceAllVars(action.PathRel, true);
                     // Only the directory part is resolved below the SIP base. The file name is
-                    // taken from PathRel as written, after variable replacement.
+                    // taken from PathRel as written, after variable replacement, and so is the
+                    // new name.
                     string subpath = FileDirectoryExt.GetPathLong(path);
 
                     string file = FileDirectoryExt.LookForFileOrDirPath(ConfigReader.Config.SipBase_PathAbs,
                         subpath);
                     exluded = FileDirectoryExt.GetFileNameLong(path);
-                    string ren = action.NewName;
+                    string ren = ActionDataHandler.ReplaceAllVars(action.NewName, false);
 
                     if (action.ExcludePattern != null)
                     {
@@ -635,6 +636,8 @@ namespace McalIntegration
 
                         int matches = 0;
 
+                        // The reader is disposed also when a pattern or a read throws.
+                        using (f)
                         while ((line = f.ReadLine()) != null)
                         {
                             var result = Regex.Matches(line, pattern, RegexOptions.IgnoreCase);

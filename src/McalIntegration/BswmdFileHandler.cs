@@ -189,9 +189,9 @@ namespace McalIntegration
 
                                 // A range like 03_to_05 in the file name is expanded to _03_04_05,
                                 // so a fragment such as 04 matches a file that covers several
-                                // derivatives. Both ends must be digits, or ToInt32 throws.
+                                // derivatives. Only a range with two digits at both ends is expanded.
                                 System.Text.RegularExpressions.MatchCollection replaceMatches = System.Text.RegularExpressions.Regex.Matches(
-                                    tmpPath, "(.{2}_to_.{2})", RegexOptions.IgnoreCase);
+                                    tmpPath, "([0-9]{2}_to_[0-9]{2})", RegexOptions.IgnoreCase);
 
                                 string old = "";
                                 for (int m = 0; m < replaceMatches.Count; m++)

@@ -804,8 +804,7 @@ namespace McalIntegration
                 // The relative path is recomputed from the absolute paths, so the stored value is
                 // normalized and may differ from the text in the file.
                 Config.McalSupply_PathRel = FileDirectoryExt.RelativePath(Config.SipBase_PathAbs, Config.McalSupply_PathAbs);
-                // This checks SipBase_PathAbs, not McalSupply_PathAbs.
-                if (string.IsNullOrEmpty(Config.SipBase_PathAbs))
+                if (string.IsNullOrEmpty(Config.McalSupply_PathAbs))
                 {
                     Logging.Log(1, "McalSupply absolute path", "No absolute path found for McalSupply_RelPath=" + Config.McalSupply_PathRel + ", McalSupply_RelPath must be relative to SipBase path=" + Config.SipBase_PathAbs);
                 }
@@ -909,10 +908,7 @@ namespace McalIntegration
                         package.AcceptedPackages = attribute.Value;
 
 
-                        // Elements() never returns null, so this check never fires. A
-                        // StructureExpected without any Folder passes and leaves the structure
-                        // empty.
-                        if (structureExpected.Elements(ns + "Folder") == null)
+                        if (!structureExpected.Elements(ns + "Folder").Any())
                         {
                             throw new Exception("StructureExpected Element must contain at least one Folder!");
                         }
@@ -1015,8 +1011,9 @@ namespace McalIntegration
                 else if (action.Name == ns + ConfigActionTypes.ActionCopyPackage.ToString())
                 {
                     // ActionCopyPackage and ActionRemove receive no group argument. Inside an
-                    // ActionGroup they are added with actionGroup left null.
+                    // ActionGroup they get the group here.
                     ConfigActionCopyFolder configAction = ReadActionCopyPackage(action, ns);
+                    configAction.actionGroup = group;
                     list.Add(configAction);
                 }
                 else if (action.Name == ns + ConfigActionTypes.ActionCopyPattern.ToString())
@@ -1042,6 +1039,7 @@ namespace McalIntegration
                 else if (action.Name == ns + ConfigActionTypes.ActionRemove.ToString())
                 {
                     ConfigActionRemove configAction = ReadActionRemove(action, ns);
+                    configAction.actionGroup = group;
                     list.Add(configAction);
                 }
                 else if (action.Name == ns + "Undo")
@@ -1131,11 +1129,9 @@ namespace McalIntegration
             {
                 configAction.ActionId = Convert.ToInt32(action.Attribute("ActionId").Value);
             }
-            // A Condition is detected by searching the element's whole text for "Condition". Any
-            // attribute, value or child containing that word triggers the lookup. If there is no
-            // actual Condition child element, the next line throws. Pattern and Match are both
+            // A Condition child element is optional; when present, Pattern and Match are both
             // required.
-            if (action.ToString().Contains("Condition"))
+            if (action.Element(ns + "Condition") != null)
             {
                 XElement condition = action.Element(ns + "Condition");
                 configAction.Condition = new ConfigActionCondition(condition.Attribute("Pattern").Value, condition.Attribute("Match").Value);
@@ -1165,7 +1161,7 @@ namespace McalIntegration
             {
                 configAction.Undo = Convert.ToBoolean(action.Attribute("Undo").Value);
             }
-            if (action.ToString().Contains("Condition"))
+            if (action.Element(ns + "Condition") != null)
             {
                 XElement condition = action.Element(ns + "Condition");
                 configAction.Condition = new ConfigActionCondition(condition.Attribute("Pattern").Value, condition.Attribute("Match").Value);
@@ -1195,7 +1191,7 @@ namespace McalIntegration
             {
                 configAction.MultiFile = Convert.ToBoolean(action.Attribute("MultiFile").Value);
             }
-            if (action.ToString().Contains("Condition"))
+            if (action.Element(ns + "Condition") != null)
             {
                 XElement condition = action.Element(ns + "Condition");
                 configAction.Condition = new ConfigActionCondition(condition.Attribute("Pattern").Value, condition.Attribute("Match").Value);
@@ -1227,7 +1223,7 @@ namespace McalIntegration
             {
                 configAction.ActionId = Convert.ToInt32(action.Attribute("ActionId").Value);
             }
-            if (action.ToString().Contains("Condition"))
+            if (action.Element(ns + "Condition") != null)
             {
                 XElement condition = action.Element(ns + "Condition");
                 configAction.Condition = new ConfigActionCondition(condition.Attribute("Pattern").Value, condition.Attribute("Match").Value);
@@ -1259,7 +1255,7 @@ namespace McalIntegration
             {
                 configAction.ActionId = Convert.ToInt32(action.Attribute("ActionId").Value);
             }
-            if (action.ToString().Contains("Condition"))
+            if (action.Element(ns + "Condition") != null)
             {
                 XElement condition = action.Element(ns + "Condition");
                 configAction.Condition = new ConfigActionCondition(condition.Attribute("Pattern").Value, condition.Attribute("Match").Value);
@@ -1354,7 +1350,7 @@ namespace McalIntegration
             {
                 configAction.MultiFile = Convert.ToBoolean(action.Attribute("MultiFile").Value);
             }
-            if (action.ToString().Contains("Condition"))
+            if (action.Element(ns + "Condition") != null)
             {
                 XElement condition = action.Element(ns + "Condition");
                 configAction.Condition = new ConfigActionCondition(condition.Attribute("Pattern").Value, condition.Attribute("Match").Value);

@@ -147,7 +147,7 @@ namespace McalIntegration
                 // change the file. A warning is logged only when clearing succeeds.
                 if (fileAttributes.HasFlag(FileAttributes.ReadOnly))
                 {
-                    if (LongPathCommon.TrySetFileAttributes(newPath, System.IO.FileAttributes.Normal) == LongPathCommon.HResultType.Ok)
+                    if (LongPathCommon.TrySetFileAttributes(newPath, fileAttributes & ~FileAttributes.ReadOnly) == LongPathCommon.HResultType.Ok)
                     {
                         Logging.Log(Logging.ErrorLevel.WARNING, "change file attribute:", newPath + ": file was read-only. Read-only flag was removed in order that file is changeable.");
                     }
@@ -241,7 +241,8 @@ namespace McalIntegration
                 // the way back down, parent before child.
                 if (LongPathDirectory.Exists(basePath) == false)
                 {
-                    if (!CreateDirectoryLongRec(basePath))
+                    // An empty base means that no ancestor exists, such as a missing drive.
+                    if (basePath == "" || !CreateDirectoryLongRec(basePath))
                     {
                         return false;
                     }
@@ -414,10 +415,11 @@ namespace McalIntegration
         }
         public static bool MatchIsPossible(string start, string pattern)
         {
-            // Splits on the two-character text \\, that is an escaped backslash in a regex
-            // pattern, so pattern segments line up with path segments.
+            // The relative path is split on its single backslashes, and the pattern on the
+            // two-character text \\, that is an escaped backslash in a regex pattern, so pattern
+            // segments line up with path segments.
             string[] stringSeparators = new string[] { "\\\\" };
-            string[] start_Split = start.Split(stringSeparators, StringSplitOptions.None);
+            string[] start_Split = start.Split('\\');
             string[] pattern_Split = pattern.Split(stringSeparators, StringSplitOptions.None);
 
             if (start_Split.Length > pattern_Split.Length)
@@ -436,6 +438,7 @@ namespace McalIntegration
             while (pattern.StartsWith("..\\\\"))
             {
                 pattern = pattern.Substring(4);
+                basePath = basePath.TrimEnd('\\');
                 basePath = basePath.Substring(0, basePath.Length - FileDirectoryExt.GetFileNameLong(basePath).Length - 1);
             }
 

@@ -175,7 +175,7 @@ namespace McalIntegration
 
             }
 
-            
+            browse.Dispose();
         }
 
         /// <summary>

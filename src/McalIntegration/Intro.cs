@@ -39,9 +39,10 @@ namespace McalIntegration
                 }
 				
 			}
-			catch (Exception)
+			catch (Exception ex)
 			{
-				// Any failure while loading or running the steps closes this form.
+				// Any failure while loading or running the steps is logged and closes this form.
+				Logging.Error("Exception", ex.Message);
 				this.Close();
 			}
 		}

@@ -348,6 +348,7 @@ namespace McalIntegration
             {
                 XmlConfigFileRelPath = "";
                 StartingBatchPathAbs = "";
+                SingleCommand = "";
                 // The first element is the executable path, which matches none of the prefixes.
                 string[] args = System.Environment.GetCommandLineArgs();
                 ActionMode = ActionModeType.UserMode;

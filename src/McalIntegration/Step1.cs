@@ -553,6 +553,7 @@ namespace McalIntegration
                                     ((DataGridView)sender).RefreshEdit();
                                 }
                             }
+                            folderBrowserDialogAdvanced1.Dispose();
                             ((DataGridView)sender).Rows[0].Cells[0].Selected = true;   // clear visible selection                    
                         }
                         else
@@ -775,9 +776,13 @@ namespace McalIntegration
                     Close();
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                // The error is logged and ends the run with ERROR, which the close of step 0
+                // would otherwise turn into CANCEL.
+                Logging.Error("Exception", ex.Message);
                 Close();
+                Program.Exit(Program.ExitCodes.ERROR);
             }
         }
         private void cancelBtn_Click(object sender, EventArgs e)
@@ -853,9 +858,13 @@ namespace McalIntegration
                     Close();
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                // The error is logged and ends the run with ERROR, which the close of step 0
+                // would otherwise turn into CANCEL.
+                Logging.Error("Exception", ex.Message);
                 Close();
+                Program.Exit(Program.ExitCodes.ERROR);
             }
         }
         private void aboutToolStripMenuItem_Click_1(object sender, EventArgs e)

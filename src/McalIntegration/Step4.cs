@@ -337,8 +337,8 @@ namespace McalIntegration
 				else
 				{
 					// Grouped actions share one status row: only the first action may show
-					// Running, only the last may show Finished, and a failure of any member marks
-					// the group so later updates cannot overwrite the red Failed state.
+					// Running, only the last may show Finished or NothingDone, and a failure of any
+					// member marks the group so later updates cannot overwrite the red Failed state.
 					if (!actset.Action.actionGroup.errorOccured)
 					{
 						if (actset.Action.actionGroup.firstAction == actset.Action)
@@ -356,10 +356,10 @@ namespace McalIntegration
 								actset.Action.actionGroup.errorOccured = true;
 							}
 							else if ((actset.Action.actionGroup.lastAction == actset.Action) &&
-									 (actset.Status == ActionSet.StatusType.Finished))
+									 ((actset.Status == ActionSet.StatusType.Finished) || (actset.Status == ActionSet.StatusType.NothingDone)))
 							{
 								row.Cells[GridView_StatusPos].Value = actset.Status.ToString();
-								row.Cells[GridView_StatusPos].Style.ForeColor = Color.LimeGreen;
+								row.Cells[GridView_StatusPos].Style.ForeColor = (actset.Status == ActionSet.StatusType.Finished) ? Color.LimeGreen : Color.DarkGray;
 							}
 							else if ((actset.Status != ActionSet.StatusType.Finished) &&
 									 (actset.Status != ActionSet.StatusType.NothingDone) &&
@@ -371,10 +371,10 @@ namespace McalIntegration
 						}
 						else if (actset.Action.actionGroup.lastAction == actset.Action)
 						{
-							if (actset.Status == ActionSet.StatusType.Finished)
+							if ((actset.Status == ActionSet.StatusType.Finished) || (actset.Status == ActionSet.StatusType.NothingDone))
 							{
 								row.Cells[GridView_StatusPos].Value = actset.Status.ToString();
-								row.Cells[GridView_StatusPos].Style.ForeColor = Color.LimeGreen;
+								row.Cells[GridView_StatusPos].Style.ForeColor = (actset.Status == ActionSet.StatusType.Finished) ? Color.LimeGreen : Color.DarkGray;
 							}
 							else if (actset.Status == ActionSet.StatusType.Failed)
 							{

@@ -25,6 +25,7 @@ namespace McalIntegration.Tests
         public void Listed_derivatives_follow_their_conditions_and_their_files_are_copied_and_deleted()
         {
             string sip = CopyExampleSip();
+            Write(Path.Combine(sip, "ThirdParty", "McalSupply", "Mcal_Demo_Base_1.0.0", "Supply", "Bswmd", "Renesas", "Port_bswmd_pin_to_port.arxml"), "port");
             BswmdFileHandler handler = Handler(ExampleConfig(sip));
             BackgroundWorker worker = new BackgroundWorker() { WorkerReportsProgress = true };
 
@@ -47,7 +48,7 @@ namespace McalIntegration.Tests
             string text = File.ReadAllText(config);
             int start = text.IndexOf("<Derivatives>");
             int end = text.IndexOf("</Derivatives>") + "</Derivatives>".Length;
-            File.WriteAllText(config, text.Substring(0, start) + "<DerivativeScan><Pattern>Supply\\\\Bswmd\\\\Can_bswmd_(\\d+)\\.arxml</Pattern>" +
+            File.WriteAllText(config, text.Substring(0, start) + "<DerivativeScan><Pattern>ThirdParty\\\\McalSupply\\\\Mcal_Demo_Base_[0-9.]*\\\\Supply\\\\Bswmd\\\\Can_bswmd_(\\d+)\\.arxml</Pattern>" +
                 "<DisplayNameBOP>Scanned $1</DisplayNameBOP><IdentifyingFileFragmentBOP>$1</IdentifyingFileFragmentBOP></DerivativeScan>" + text.Substring(end));
 
             BswmdFileHandler.BswmdDerivatives derivatives = Handler(config).GetDerivatives();

@@ -37,6 +37,7 @@ namespace McalIntegration.Tests
 
             Assert.False(Directory.Exists(Path.Combine(root, "out", "new", "dst")));
             Assert.True(Directory.Exists(Path.Combine(root, "src", "sub", "deeper")));
+            Assert.False(FileDirectoryExt.CreateDirectoryLongRec(@"Q:\nowhere\dst"));
         }
 
         [Fact]
@@ -44,10 +45,12 @@ namespace McalIntegration.Tests
         {
             string root = NewDir();
             Write(Path.Combine(root, "Pkg_A", "cfg", "Can.h"), "");
+            Write(Path.Combine(root, "Pkg_A", "cfg", "Backup", "cfg", "Can.h"), "");
             Write(Path.Combine(root, "Pkg_B", "cfg", "Lin.h"), "");
             Write(Path.Combine(root, "Pkg_B", "cfg", "Lin_Cfg.h"), "");
 
             Assert.Equal(Win(Path.Combine(root, "Pkg_A", "cfg", "Can.h")), FileDirectoryExt.LookForFileOrDirPath(Win(root), @"Pkg_.*\\cfg\\Can\.h"));
+            Assert.Equal(Win(Path.Combine(root, "Pkg_A", "cfg", "Can.h")), FileDirectoryExt.LookForFileOrDirPath(Win(Path.Combine(root, "Pkg_B")) + "\\", @"..\\Pkg_.*\\cfg\\Can\.h"));
             Assert.Throws<ArgumentException>(() => FileDirectoryExt.LookForFileOrDirPath(Win(root), @"Pkg_.*\\cfg\\Dio\.h"));
             ArgumentException several = Assert.Throws<ArgumentException>(() => FileDirectoryExt.LookForFileOrDirPath(Win(root), @"Pkg_B\\cfg\\Lin"));
             Assert.Contains("More than one", several.Message);

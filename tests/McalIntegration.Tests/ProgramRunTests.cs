@@ -24,7 +24,7 @@ namespace McalIntegration.Tests
 
             Assert.Contains("set MIP_ERRORLEVEL=0\r\n", File.ReadAllText(batch));
             Assert.Equal("MCAL_VERSION = 1.0.0\nDERIVATIVE = none\n", File.ReadAllText(Path.Combine(settings, "Mcal.cfg")));
-            Assert.Equal(new[] { "Can", "Dio.h", "Keep.txt", "Mcal.cfg", "Mcal_Legacy.cfg.disabled" },
+            Assert.Equal(new[] { "Can", "Dio.h", "Keep.txt", "Mcal.cfg", "Mcal_Legacy_1.0.0.cfg.disabled" },
                 Directory.GetFileSystemEntries(settings).Select(Path.GetFileName).OrderBy(n => n, System.StringComparer.Ordinal));
             Assert.True(File.Exists(Path.Combine(settings, "Can", "Can_Cfg.h")));
 
