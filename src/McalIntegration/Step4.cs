@@ -466,7 +466,7 @@ namespace McalIntegration
 			}
 			else
 			{
-				Program.Exit(Program.ExitCodes.OK);
+				Program.Exit(RunExitCode());
 			}
 		}
 
@@ -494,8 +494,17 @@ namespace McalIntegration
 			// excluded as well.
 			if (this.GetNextActionSet() == null && this.GetRunningActionSet() == null && e.CloseReason != CloseReason.None && this.DialogResult != DialogResult.Retry && this.nextBtn.Text == "Exit")
 			{
-				Program.Exit(Program.ExitCodes.OK);
+				Program.Exit(RunExitCode());
 			}
+		}
+
+		/// <summary>
+		/// OK for a finished run, or ERROR when an action of step 2 or step 4 has failed.
+		/// </summary>
+		private static Program.ExitCodes RunExitCode()
+		{
+			bool failed = Program.step2Form.ActionSets.Concat(Program.step4Form.ActionSets).Any(a => a.Status == ActionSet.StatusType.Failed);
+			return failed ? Program.ExitCodes.ERROR : Program.ExitCodes.OK;
 		}
 
 		/// <summary>

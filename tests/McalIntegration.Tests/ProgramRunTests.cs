@@ -32,6 +32,11 @@ namespace McalIntegration.Tests
 
             Assert.Equal(new[] { "Keep.txt", "Mcal.cfg", "Mcal_Legacy.cfg" },
                 Directory.GetFileSystemEntries(settings).Select(Path.GetFileName).OrderBy(n => n, System.StringComparer.Ordinal));
+
+            File.Delete(Path.Combine(settings, "Mcal.cfg"));
+
+            Assert.Equal(2, Run(work, "-mode:prepare", "-f:" + Win(ExampleConfig(sip)), "-b:" + Win(batch)));
+            Assert.Contains("set MIP_ERRORLEVEL=2\r\n", File.ReadAllText(batch));
         }
 
         [Fact]
