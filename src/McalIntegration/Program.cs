@@ -207,15 +207,15 @@ namespace McalIntegration
             {
                 Program.introForm = new Intro();
                 Program.step0Form = new Step0();
-                ((Step0)Program.step0Form).Icon = System.Drawing.Icon.ExtractAssociatedIcon(Application.ExecutablePath);
+                Program.step0Form.Icon = System.Drawing.Icon.ExtractAssociatedIcon(Application.ExecutablePath);
                 Program.step1Form = new Step1();
-                ((Step1)Program.step1Form).Icon = System.Drawing.Icon.ExtractAssociatedIcon(Application.ExecutablePath);
+                Program.step1Form.Icon = System.Drawing.Icon.ExtractAssociatedIcon(Application.ExecutablePath);
                 Program.step2Form = new Step2();
-                ((Step2)Program.step2Form).Icon = System.Drawing.Icon.ExtractAssociatedIcon(Application.ExecutablePath);
+                Program.step2Form.Icon = System.Drawing.Icon.ExtractAssociatedIcon(Application.ExecutablePath);
                 Program.step3Form = new Step3();
-                ((Step3)Program.step3Form).Icon = System.Drawing.Icon.ExtractAssociatedIcon(Application.ExecutablePath);
+                Program.step3Form.Icon = System.Drawing.Icon.ExtractAssociatedIcon(Application.ExecutablePath);
                 Program.step4Form = new Step4();
-                ((Step4)Program.step4Form).Icon = System.Drawing.Icon.ExtractAssociatedIcon(Application.ExecutablePath);
+                Program.step4Form.Icon = System.Drawing.Icon.ExtractAssociatedIcon(Application.ExecutablePath);
                 Program.lastForm = null;
 
                 Logging.Headline("Parsing config...");
@@ -248,20 +248,20 @@ namespace McalIntegration
                         }
                         if(all_found == true)
                         {
-                            ((Step0)Program.step0Form).SelectedConfigPackageSet = package_set;
+                            Program.step0Form.SelectedConfigPackageSet = package_set;
                         }
                     }
                 }
                 else if (ConfigReader.Config.PackageSets.Count == 1)
                 {
-                    ((Step0)Program.step0Form).SelectedConfigPackageSet = ConfigReader.Config.PackageSets[0];
+                    Program.step0Form.SelectedConfigPackageSet = ConfigReader.Config.PackageSets[0];
                 }
 
 
                 currentForm = step0Form;
 
-                ((Step0)Program.step0Form).LoadData();
-                Application.Run((Step0)Program.step0Form);
+                Program.step0Form.LoadData();
+                Application.Run(Program.step0Form);
             }
             catch (Exception ex)
             {

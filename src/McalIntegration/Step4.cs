@@ -638,19 +638,19 @@ namespace McalIntegration
 			{
 				// A warning exception means the action ran without effect; it becomes NothingDone
 				// and does not stop the following actions.
-				if (e.Error.GetType() == (new ActionSetHandler.ActionHandlerWarning("")).GetType())
+				if (e.Error.GetType() == typeof(ActionSetHandler.ActionHandlerWarning))
 				{
 					actSet.Status = ActionSet.StatusType.NothingDone;
-					Logging.Log(0, "Warning", ((Exception)e.Error).Message);
+					Logging.Log(0, "Warning", e.Error.Message);
 				}
 				else
 				{
 					actSet.Status = ActionSet.StatusType.Failed;
-					actSet.Error = ((Exception)e.Error).Message;
+					actSet.Error = e.Error.Message;
 					Logging.SeparatorError();
 					Logging.Log(0, "Exception during action", actSet.Action.ToString());
-					Logging.Log(0, "- exception", ((Exception)e.Error).Message);
-					Logging.Log(0, "- stack trace", ((Exception)e.Error).StackTrace);
+					Logging.Log(0, "- exception", e.Error.Message);
+					Logging.Log(0, "- stack trace", e.Error.StackTrace);
 					Logging.SeparatorError();
 				}
 			}
