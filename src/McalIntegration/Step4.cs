@@ -206,8 +206,8 @@ namespace McalIntegration
 						// Each visible action gets a second row right below it for its error text;
 						// it stays hidden until an error is set.
 						int err = this.dataGridView1.Rows.Add();
-						actionSets[j].StatusChanged += this.Step2_ActionSetStatusChanged;
-						actionSets[j].ErrorChanged += this.Step2_ActionSetErrorChanged;
+						actionSets[j].StatusChanged += this.ActionSet_StatusChanged;
+						actionSets[j].ErrorChanged += this.ActionSet_ErrorChanged;
 						actionSets[j].EventArg = new ActionSetEventArgs(this.dataGridView1.Rows[r], this.dataGridView1.Rows[err]);
 						this.dataGridView1.Rows[err].Visible = false;
 						this.dataGridView1.Rows[err].Cells[GridView_DescPos].Style.ForeColor = Color.Red;
@@ -244,8 +244,8 @@ namespace McalIntegration
 							int r = this.dataGridView1.Rows.Add(actionSets[j].Description, actionSets[j].Status.ToString());
 							this.dataGridView1.Rows[r].Cells[GridView_DescPos].Style.ForeColor = SystemColors.ControlText;
 							int err = this.dataGridView1.Rows.Add();
-							actionSets[j].StatusChanged += this.Step2_ActionSetStatusChanged;
-							actionSets[j].ErrorChanged += this.Step2_ActionSetErrorChanged;
+							actionSets[j].StatusChanged += this.ActionSet_StatusChanged;
+							actionSets[j].ErrorChanged += this.ActionSet_ErrorChanged;
 							actionSets[j].EventArg = new ActionSetEventArgs(this.dataGridView1.Rows[r], this.dataGridView1.Rows[err]);
 							this.dataGridView1.Rows[err].Visible = false;
 							this.dataGridView1.Rows[err].Cells[GridView_DescPos].Style.ForeColor = Color.Red;
@@ -283,8 +283,8 @@ namespace McalIntegration
 						}
 						if ((r != -1) && (err != -1))
 						{
-							actionSets[j].StatusChanged += this.Step2_ActionSetStatusChanged;
-							actionSets[j].ErrorChanged += this.Step2_ActionSetErrorChanged;
+							actionSets[j].StatusChanged += this.ActionSet_StatusChanged;
+							actionSets[j].ErrorChanged += this.ActionSet_ErrorChanged;
 							actionSets[j].EventArg = new ActionSetEventArgs(this.dataGridView1.Rows[r], this.dataGridView1.Rows[err]);
 						}
 					}
@@ -298,7 +298,7 @@ namespace McalIntegration
 		/// </summary>
 		/// <param name="sender">sender object</param>
 		/// <param name="e">argument object</param>
-		public void Step2_ActionSetStatusChanged(object sender, EventArgs e)
+		public void ActionSet_StatusChanged(object sender, EventArgs e)
 		{
 			ActionSetEventArgs args = e as ActionSetEventArgs;
 			// The sender is expected to be an ActionSet; args is non-null only for sets given an
@@ -410,7 +410,7 @@ namespace McalIntegration
 		/// </summary>
 		/// <param name="sender">sender object</param>
 		/// <param name="e">argument object</param>
-		public void Step2_ActionSetErrorChanged(object sender, EventArgs e)
+		public void ActionSet_ErrorChanged(object sender, EventArgs e)
 		{
 			ActionSetEventArgs args = e as ActionSetEventArgs;
 			ActionSet actset = sender as ActionSet;
