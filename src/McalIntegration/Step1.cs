@@ -308,15 +308,15 @@ namespace McalIntegration
         {
             // header
             dataGridView1.Rows.Add(new string[] { "Package description", "Current status information", "User selection" });
-            dataGridView1.Rows[0].Cells[0].Style.Font = new Font(dataGridView1.Font, FontStyle.Bold);
-            dataGridView1.Rows[0].Cells[0].Style.ForeColor = System.Drawing.Color.White;
-            dataGridView1.Rows[0].Cells[0].Style.BackColor = System.Drawing.Color.DarkGray;
-            dataGridView1.Rows[0].Cells[1].Style.Font = new Font(dataGridView1.Font, FontStyle.Bold);
-            dataGridView1.Rows[0].Cells[1].Style.ForeColor = System.Drawing.Color.White;
-            dataGridView1.Rows[0].Cells[1].Style.BackColor = System.Drawing.Color.DarkGray;
-            dataGridView1.Rows[0].Cells[2].Style.Font = new Font(dataGridView1.Font, FontStyle.Bold);
-            dataGridView1.Rows[0].Cells[2].Style.ForeColor = System.Drawing.Color.White;
-            dataGridView1.Rows[0].Cells[2].Style.BackColor = System.Drawing.Color.DarkGray;
+            dataGridView1.Rows[0].Cells[GridView_NameDescription_Id].Style.Font = new Font(dataGridView1.Font, FontStyle.Bold);
+            dataGridView1.Rows[0].Cells[GridView_NameDescription_Id].Style.ForeColor = System.Drawing.Color.White;
+            dataGridView1.Rows[0].Cells[GridView_NameDescription_Id].Style.BackColor = System.Drawing.Color.DarkGray;
+            dataGridView1.Rows[0].Cells[GridView_StatusText_Id].Style.Font = new Font(dataGridView1.Font, FontStyle.Bold);
+            dataGridView1.Rows[0].Cells[GridView_StatusText_Id].Style.ForeColor = System.Drawing.Color.White;
+            dataGridView1.Rows[0].Cells[GridView_StatusText_Id].Style.BackColor = System.Drawing.Color.DarkGray;
+            dataGridView1.Rows[0].Cells[GridView_Action_Id].Style.Font = new Font(dataGridView1.Font, FontStyle.Bold);
+            dataGridView1.Rows[0].Cells[GridView_Action_Id].Style.ForeColor = System.Drawing.Color.White;
+            dataGridView1.Rows[0].Cells[GridView_Action_Id].Style.BackColor = System.Drawing.Color.DarkGray;
 
             // two hidden rows, so each package starts at a multiple of 3
             dataGridView1.Rows.Add();
@@ -554,7 +554,7 @@ namespace McalIntegration
                                 }
                             }
                             folderBrowserDialogAdvanced1.Dispose();
-                            ((DataGridView)sender).Rows[0].Cells[0].Selected = true;   // clear visible selection                    
+                            ((DataGridView)sender).Rows[0].Cells[GridView_NameDescription_Id].Selected = true;   // clear visible selection                    
                         }
                         else
                         {
