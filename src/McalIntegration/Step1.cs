@@ -874,7 +874,7 @@ namespace McalIntegration
             About.ShowDialog();
         }
         /// <summary>
-        /// Outside ActionMode OFF, the wizard goes straight on with the default actions and needs
+        /// Outside user mode, the wizard goes straight on with the default actions and needs
         /// no user input.
         /// </summary>
         private void Step1_Shown(object sender, EventArgs e)

@@ -46,7 +46,7 @@ namespace Microsoft.Experimental.IO
             {
                 if(askToChange)
                 {
-                    // The prompt appears only in interactive mode (NoAction) and only while no All
+                    // The prompt appears only in UserMode and only while no All
                     // or None answer is stored.
                     if (resultReadOnlyMsgBox != MessageBoxRO.ResultTypes.All && resultReadOnlyMsgBox != MessageBoxRO.ResultTypes.None && Program.CommandLineParser.ActionMode == Program.CommandLineParser.ActionModeType.UserMode)
                     {
@@ -55,7 +55,7 @@ namespace Microsoft.Experimental.IO
                         resultReadOnlyMsgBox = msg.Result;
                     }
 
-                    // In any mode other than NoAction the flag is cleared without asking.
+                    // In any mode other than UserMode the flag is cleared without asking.
                     if (resultReadOnlyMsgBox == MessageBoxRO.ResultTypes.All || resultReadOnlyMsgBox == MessageBoxRO.ResultTypes.Yes || Program.CommandLineParser.ActionMode != Program.CommandLineParser.ActionModeType.UserMode)
                     {
                         // Only ReadOnly is cleared; Hidden, System and the other flags stay.
