@@ -1370,7 +1370,7 @@ namespace McalIntegration
                 // those after it go to VarActionsBeforeCopy. The order of children inside Bswmd is
                 // therefore significant. Without a DerivativeScan, all DefVars count as
                 // before-scan.
-                bool attaced = true;
+                bool beforeScan = true;
                 int nrOfvarActionFolder = 0;
                 int firstLine = -1;
 
@@ -1423,7 +1423,7 @@ namespace McalIntegration
                         Config.BswmdDerivativesCfg.ScanPattern = action.Element(ns + "Pattern").Value;
                         Config.BswmdDerivativesCfg.DisplayName = action.Element(ns + "DisplayNameBOP").Value;
                         Config.BswmdDerivativesCfg.IdentifyingFileFragment = action.Element(ns + "IdentifyingFileFragmentBOP").Value;
-                        attaced = false;
+                        beforeScan = false;
                     }
                     else if (action.Name == ns + "Copy")
                     {
@@ -1451,7 +1451,7 @@ namespace McalIntegration
                     else if (action.Name == ns + ConfigActionTypes.ActionDefVar.ToString())
                     {
                         ConfigActionDefVar configAction = ReadActionDefVar(action, ns, null);
-                        if (attaced == true)
+                        if (beforeScan == true)
                         {
                             Config.BswmdDerivativesCfg.VarActionsBeforeScan.Add(configAction);
                         }
