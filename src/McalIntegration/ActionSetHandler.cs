@@ -389,7 +389,7 @@ namespace McalIntegration
                 // file. The rename loop below reads them in that order.
                 List<Tuple<string, string, string>> result = new List<Tuple<string,string,string>>();
 
-                string exluded = "";
+                string fileName = "";
 
                 if (!action.MultiFile)
                 {                
@@ -399,17 +399,17 @@ namespace McalIntegration
                     // new name.
                     string subpath = FileDirectoryExt.GetPathLong(path);
 
-                    string file = FileDirectoryExt.LookForFileOrDirPath(ConfigReader.Config.SipBase_PathAbs,
+                    string directory = FileDirectoryExt.LookForFileOrDirPath(ConfigReader.Config.SipBase_PathAbs,
                         subpath);
-                    exluded = FileDirectoryExt.GetFileNameLong(path);
+                    fileName = FileDirectoryExt.GetFileNameLong(path);
                     string ren = ActionDataHandler.ReplaceAllVars(action.NewName, false);
 
                     if (action.ExcludePattern != null)
                     {
                         if (action.ExcludePattern == ""
-                            || !Regex.IsMatch(exluded, action.ExcludePattern, RegexOptions.IgnoreCase))
+                            || !Regex.IsMatch(fileName, action.ExcludePattern, RegexOptions.IgnoreCase))
                         {
-                            result.Add(new Tuple<string, string, string>(exluded,ren,file));
+                            result.Add(new Tuple<string, string, string>(fileName,ren,directory));
                         }
                     }
 
@@ -428,7 +428,7 @@ namespace McalIntegration
                     foreach (string path in paths)
                     {
                         string sp = FileDirectoryExt.GetPathLong(path);
-                        exluded = FileDirectoryExt.GetFileNameLong(path);
+                        fileName = FileDirectoryExt.GetFileNameLong(path);
                         // The whole resolved path is rewritten with PathRel as regex and NewName
                         // as replacement, and then only the file name is kept. Example: PathRel
                         // "(\w+)_Cfg\.h" with NewName "$1_PBcfg.h" maps "...\Can_Cfg.h" to
@@ -437,19 +437,19 @@ namespace McalIntegration
                         string n = FileDirectoryExt.GetFileNameLong(ren);
 
                         if (action.ExcludePattern == ""
-                            || !Regex.IsMatch(exluded, action.ExcludePattern, RegexOptions.IgnoreCase))
+                            || !Regex.IsMatch(fileName, action.ExcludePattern, RegexOptions.IgnoreCase))
                         {
-                            result.Add(new Tuple<string, string, string>(exluded, n, sp));
+                            result.Add(new Tuple<string, string, string>(fileName, n, sp));
                         }
                     }
 
                 }
 
-                // exluded holds only the name of the last examined file, so in multi-file mode the
+                // fileName holds only the name of the last examined file, so in multi-file mode the
                 // message names just one file.
                 if (result.Count() == 0 && action.ExcludePattern != null)
                 {
-                    Logging.Log(0, "No file to rename", "File=" + exluded + " is excluded due to exclude pattern="+action.ExcludePattern);
+                    Logging.Log(0, "No file to rename", "File=" + fileName + " is excluded due to exclude pattern="+action.ExcludePattern);
                 }
 
                 foreach (Tuple<string, string, string> t in result)
