@@ -193,7 +193,7 @@ namespace McalIntegration
                                 System.Text.RegularExpressions.MatchCollection replaceMatches = System.Text.RegularExpressions.Regex.Matches(
                                     tmpPath, "([0-9]{2}_to_[0-9]{2})", RegexOptions.IgnoreCase);
 
-                                string old = "";
+                                string expandedRanges = "";
                                 for (int m = 0; m < replaceMatches.Count; m++)
                                 {
                                     string val = replaceMatches[m].Value;
@@ -203,11 +203,11 @@ namespace McalIntegration
 
                                     for (int j = first; j <= second; j++)
                                     {
-                                        old += "_" + String.Format("{0:D2}", j);
+                                        expandedRanges += "_" + String.Format("{0:D2}", j);
                                     }
                                 }
 
-                                tmpPath += old;
+                                tmpPath += expandedRanges;
                                 // The fragment is used as a regex, so special characters in it
                                 // take effect.
                                 if (!System.Text.RegularExpressions.Regex.IsMatch(tmpPath, ".*_" + fileFragement + ".*", RegexOptions.IgnoreCase))
