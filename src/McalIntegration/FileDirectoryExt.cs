@@ -78,16 +78,15 @@ namespace McalIntegration
         }
         // -----------------------------------------------------------------------------
         // -----------------------------------------------------------------------------
-        public static void CopyFileLong(string sourceDirName, string destDirName, bool overwrite)
+        public static void CopyFileLong(string sourceFileName, string destFileName, bool overwrite)
         {
             // An empty path counts as missing here, so it is rejected before the copy is tried.
-            if (FileDirectoryExt.ExistsFile(sourceDirName) == false)
+            if (FileDirectoryExt.ExistsFile(sourceFileName) == false)
             {
-                Logging.Log(Logging.ErrorLevel.ERROR, "Following file does not exist: " + LongPathCommon.NormalizeLongPath(sourceDirName));
-                throw new InvalidOperationException("Following file does not exist: " + LongPathCommon.NormalizeLongPath(sourceDirName));
+                Logging.Log(Logging.ErrorLevel.ERROR, "Following file does not exist: " + LongPathCommon.NormalizeLongPath(sourceFileName));
+                throw new InvalidOperationException("Following file does not exist: " + LongPathCommon.NormalizeLongPath(sourceFileName));
             }
-            // The parameter names say directory, but both are file paths.
-            LongPathFile.Copy(sourceDirName, destDirName, overwrite);
+            LongPathFile.Copy(sourceFileName, destFileName, overwrite);
         }
         // -----------------------------------------------------------------------------
         // -----------------------------------------------------------------------------
