@@ -107,9 +107,6 @@ namespace McalIntegration
             IEnumerable<string> directoryList = LongPathDirectory.EnumerateDirectories(dirName);
             foreach (string dirPath in directoryList)
             {
-                // Computed but not used; the recursion below takes dirPath itself.
-                string newDir = FileDirectoryExt.PathCombineLong(dirName, FileDirectoryExt.GetDirectoryNameLong(dirPath));
-
                 if (backgroundWorker != null)
                 {
                     backgroundWorker.ReportProgress(0, new ActionSetHandler.Feedback() { Result = ActionSetHandler.Feedback.ResultType.Running, Message = "Delete directory: " + dirPath });
